@@ -1,0 +1,7 @@
+namespace PridelinGames.Plugins.Enumerators
+{
+    public enum VoiceType
+    {
+        DEFAULT
+    }
+}
