@@ -17,7 +17,6 @@ public class ScoreManager : MonoBehaviour
     void Update()
     {
         // Read every frame, so coin changes show with no notification needed.
-        int coin = gameManager.coin;
-        coinLabel.text = coin.ToString();
+        coinLabel.text = gameManager.coin.ToString();
     }
 }
