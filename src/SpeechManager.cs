@@ -67,7 +67,7 @@ public class SpeechManager : MonoBehaviour
     }
 
     /// <summary>
-    /// SpeechRepeaterReceiver Events
+    /// SpeechRepeater Events
     /// </summary>
     private void StartedTalkingEventHandler()
     {
